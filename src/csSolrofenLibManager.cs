@@ -18,7 +18,7 @@ public class csSolrofenLibManager : MonoBehaviour
 		AD_RENDER_STATE_APPLIST,
 	}
 	
-	String mSolrofenADServer = "http://newad.adserver.example/ads/mapi/";
+	public String mSolrofenADServer = "http://newad.adserver.example/ads/mapi/";
 	public String mPackageName = "com.solrofen.projectcubezero";
 
     public List<GameObject> mPopupContainer = new List<GameObject>();	
