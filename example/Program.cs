@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -57,7 +58,8 @@ csPlayerSecure.GetInstance().SetString("BGM_AudioOption", "Y");
 csPlayerSecure.GetInstance().SetString("Effect_AudioOption", "N");
 csPlayerSecure.GetInstance().SetString("VibrationOption", "Y");
 
-GameObject[] _scene = { _playGameController, _doorObject, _doorTile, _tileMap, _animated, _background, _optionsPopup };
+List<GameObject> _scene = new List<GameObject> { _playGameController, _doorObject, _doorTile, _tileMap, _tileController.mBlackCoverUnderUI, _animated, _background, _optionsPopup };
+_scene.AddRange(_messageSet.mButtonObject);
 foreach (GameObject _gameObject in _scene)
     _gameObject.SendMessage("Start");
 for (int _frame = 1; _frame <= 3; _frame++)
@@ -70,6 +72,7 @@ for (int _frame = 1; _frame <= 3; _frame++)
 
 // What the player, the animations and the game's buttons deliver.
 Action _logDoor = () => Debug.Log("Door " + _door.mEventState + ", door triggers: [" + string.Join(", ", _doorAnimator.mTriggers) + "]");
+Debug.Log("After Start:");
 _logDoor();
 _doorTile.SendMessage("EventFromPlayerAction");
 _logDoor();
