@@ -43,7 +43,7 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObject.transform; } }
 
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+        public override string name { get { return gameObject.name; } }
 
         public T GetComponent<T>() where T : class
         {
@@ -171,7 +171,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public string sortingLayerName = "Default";
+        public string sortingLayerName;
         public Material material = new Material();
     }
 
@@ -199,8 +199,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width = 1280;
-        public static int height = 720;
+        public static int width;
+        public static int height;
     }
 
     public static class Debug
