@@ -74,7 +74,7 @@ public class csSolrofenLibManager : MonoBehaviour
 		  
 		form.AddField( "package", mPackageName );
 		
-		String local = GetSettingLanguage();
+		String local = GetCurrentLocalLanguage();
 		form.AddField( "local", local );
 			
 		Debug.Log("URL : " + targetAddress + "-->" + local );		
@@ -87,6 +87,12 @@ public class csSolrofenLibManager : MonoBehaviour
 	private IEnumerator ResponseFromServer(WWW _www)
 	{		
 		yield return _www;	
+		
+		if(_www.error != null || _www.text == String.Empty)
+		{
+			Debug.Log("Ad list request failed : " + _www.error);
+			yield break;
+		}
 				
 		if(mIsLoadedData == false)
 		{

@@ -251,17 +251,27 @@ namespace UnityEngine
         }
     }
 
-    // Posts the form when made and holds the answer, so yielding it waits for nothing.
+    // Posts the form when made and holds the answer, so yielding it waits for nothing; a failure is kept in error, not thrown.
     public class WWW
     {
         private static HttpClient mClient = new HttpClient();
 
-        public string text;
+        public string text = "";
+        public string error;
 
         public WWW(string _url, WWWForm _form)
         {
-            HttpResponseMessage _response = mClient.PostAsync(_url, new FormUrlEncodedContent(_form.mFields)).Result;
-            text = _response.Content.ReadAsStringAsync().Result;
+            try
+            {
+                HttpResponseMessage _response = mClient.PostAsync(_url, new FormUrlEncodedContent(_form.mFields)).Result;
+                text = _response.Content.ReadAsStringAsync().Result;
+                if (!_response.IsSuccessStatusCode)
+                    error = (int)_response.StatusCode + " " + _response.ReasonPhrase;
+            }
+            catch (AggregateException _exception)
+            {
+                error = _exception.InnerException.Message;
+            }
         }
 
         public static string UnEscapeURL(string _value)
