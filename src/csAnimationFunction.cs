@@ -18,6 +18,6 @@ public class csAnimationFunction : MonoBehaviour {
 	/// </summary>
 	public void EnableBlackCoverUnderUI()
 	{
-		mTileController.Listener ("EnableBlackCoverUnderUI", (Dictionary<string, string>)null);
+		mTileController.Listener ("EnableBlackCoverUnderUI", null);
 	}
 }

@@ -35,8 +35,7 @@ public class csPlayerSecure
 
     public string GetString(string _key)
     {
-        string _tmp = csEncryptedPlayerPrefs.GetString(_key);
-        return _tmp;
+        return csEncryptedPlayerPrefs.GetString(_key);
     }
          
 }

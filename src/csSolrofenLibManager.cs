@@ -97,10 +97,9 @@ public class csSolrofenLibManager : MonoBehaviour
 		if(mIsLoadedData == false)
 		{
 			Debug.Log (_www.text);					
-			String xmlString = _www.text;
 			XmlDocument xmlDoc = new XmlDocument(); 
 			xmlDoc.XmlResolver = null;
-			xmlDoc.LoadXml(xmlString);
+			xmlDoc.LoadXml(_www.text);
 			
 			XmlNode rootNode = xmlDoc.DocumentElement;	
 			List<Dictionary<String,String>> order_cpm_container = new List<Dictionary<String,String>>();
@@ -274,8 +273,7 @@ public class csSolrofenLibManager : MonoBehaviour
 		
 		csPlayerSecure.GetInstance().SetString("mid_IsCalled_"+ info["title"],"true");	
 		
-		int nIdx = GetNextAppIdx_mid();
-		mIndexList["order_mid"] = nIdx;	
+		mIndexList["order_mid"] = GetNextAppIdx_mid();	
 		
    	}
 	
@@ -328,8 +326,7 @@ public class csSolrofenLibManager : MonoBehaviour
 		
 		csPlayerSecure.GetInstance().SetString("cpm_IsCalled_"+ info["title"],"true");	
 		
-		int nIdx = GetNextAppIdx_cpm();
-		mIndexList["order_cpm"] = nIdx;		
+		mIndexList["order_cpm"] = GetNextAppIdx_cpm();		
    	}
 	
 	private int GetNextAppIdx_cpm()
