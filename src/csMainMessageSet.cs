@@ -42,8 +42,8 @@ public class csMainMessageSet : MonoBehaviour {
 		}
 		if(tStringVibration=="N")
 		{
-			Animator tAnimationEffect = mButtonObject[2].GetComponent<Animator>();
-			tAnimationEffect.SetTrigger("OffDefault");
+			Animator tAnimationVibration = mButtonObject[2].GetComponent<Animator>();
+			tAnimationVibration.SetTrigger("OffDefault");
 		}
 	}
 

@@ -36,9 +36,9 @@ public class csSolrofenLibManager : MonoBehaviour
     {
         if (_instance == null)
         {
-            GameObject gYR = new GameObject("SolrofenLibManager");
-            gYR.AddComponent<csSolrofenLibManager>();
-            _instance = gYR.GetComponent<csSolrofenLibManager>();
+            GameObject managerObject = new GameObject("SolrofenLibManager");
+            managerObject.AddComponent<csSolrofenLibManager>();
+            _instance = managerObject.GetComponent<csSolrofenLibManager>();
             _instance.CustomInit();
         }
         
@@ -59,16 +59,16 @@ public class csSolrofenLibManager : MonoBehaviour
 		if(mIsLoadedData == true)
             return;
 		
-		String planet = string.Empty;									
+		String platform = string.Empty;									
 		#if UNITY_ANDROID 
-			planet = "market/" ;
+			platform = "market/" ;
 		#elif UNITY_IPHONE 
-			planet = "appstore/" ;
+			platform = "appstore/" ;
 		#else
-			planet = "web/" ;
+			platform = "web/" ;
 		#endif	
 		
-		String targetAddress = mSolrofenADServer+planet+"adlist.php";
+		String targetAddress = mSolrofenADServer+platform+"adlist.php";
 		
 		WWWForm form = new WWWForm();
 		  
@@ -268,8 +268,8 @@ public class csSolrofenLibManager : MonoBehaviour
 		Dictionary<String,String> info = infoList[idx];		
 		GameObject parent = Instantiate(Resources.Load(prefabPath, typeof(GameObject))) as GameObject;
 		
-		csPopupSolrofenADDialog temp = parent.GetComponent<csPopupSolrofenADDialog>();
-		temp.SettingData(info);
+		csPopupSolrofenADDialog popup = parent.GetComponent<csPopupSolrofenADDialog>();
+		popup.SettingData(info);
 		
 		csPlayerSecure.GetInstance().SetString("mid_IsCalled_"+ info["title"],"true");	
 		
@@ -321,8 +321,8 @@ public class csSolrofenLibManager : MonoBehaviour
 		Dictionary<String,String> info = infoList[idx];		
 		GameObject parent = Instantiate(Resources.Load(prefabPath, typeof(GameObject))) as GameObject;
 		
-		csPopupFullADController temp = parent.GetComponent<csPopupFullADController>();
-		temp.SettingData(info);	
+		csPopupFullADController popup = parent.GetComponent<csPopupFullADController>();
+		popup.SettingData(info);	
 		
 		csPlayerSecure.GetInstance().SetString("cpm_IsCalled_"+ info["title"],"true");	
 		
@@ -364,8 +364,8 @@ public class csSolrofenLibManager : MonoBehaviour
    		
 		GameObject parent = Instantiate(Resources.Load(prefabPath, typeof(GameObject))) as GameObject;
 		
-		csPopupSolrofenAdListController temp = parent.GetComponentInChildren<csPopupSolrofenAdListController>();
-		temp.SettingData(mInfoContainer["order_applist"]);
+		csPopupSolrofenAdListController popup = parent.GetComponentInChildren<csPopupSolrofenAdListController>();
+		popup.SettingData(mInfoContainer["order_applist"]);
    	}
 	
 	public void CheckStatusServer_Call(String _ad_pid, String _adtype )
