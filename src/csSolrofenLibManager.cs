@@ -9,7 +9,7 @@ public class csSolrofenLibManager : MonoBehaviour
 {
 	public bool mIsLoadedData = false;
 
-	private AD_RENDER_STATE mAdRenderState = csSolrofenLibManager.AD_RENDER_STATE.AD_RENDER_STATE_LOADING;	
+	private AD_RENDER_STATE mAdRenderState = AD_RENDER_STATE.AD_RENDER_STATE_LOADING;	
 	public enum AD_RENDER_STATE
 	{
 		AD_RENDER_STATE_LOADING = 0,
@@ -120,18 +120,18 @@ public class csSolrofenLibManager : MonoBehaviour
 					
 					String title				 = WWW.UnEscapeURL(node.ChildNodes.Item(1).InnerXml);	
 					String desc 				 = WWW.UnEscapeURL(node.ChildNodes.Item(2).InnerXml);
-					String icon_path			 = WWW.UnEscapeURL(node.ChildNodes.Item(3).InnerXml);;
-					String package 				 = WWW.UnEscapeURL(node.ChildNodes.Item(4).InnerXml);;
-					String link_path 			 = WWW.UnEscapeURL(node.ChildNodes.Item(5).InnerXml);;
-					String mid_ad_path 			 = WWW.UnEscapeURL(node.ChildNodes.Item(6).InnerXml);;			
-					String land_full_ad_path 	 = WWW.UnEscapeURL(node.ChildNodes.Item(7).InnerXml);;
-					String port_full_ad_path 	 = WWW.UnEscapeURL(node.ChildNodes.Item(8).InnerXml);;		
-					String order_cpm 			 = WWW.UnEscapeURL(node.ChildNodes.Item(9).InnerXml);;
-					String order_mid 			 = WWW.UnEscapeURL(node.ChildNodes.Item(10).InnerXml);;
-					String order_applist 		 = WWW.UnEscapeURL(node.ChildNodes.Item(11).InnerXml);;
-					String enable_cpm 			 = WWW.UnEscapeURL(node.ChildNodes.Item(12).InnerXml);;
-					String enable_mid 			 = WWW.UnEscapeURL(node.ChildNodes.Item(13).InnerXml);;
-					String enable_applist 		 = WWW.UnEscapeURL(node.ChildNodes.Item(14).InnerXml);;
+					String icon_path			 = WWW.UnEscapeURL(node.ChildNodes.Item(3).InnerXml);
+					String package 				 = WWW.UnEscapeURL(node.ChildNodes.Item(4).InnerXml);
+					String link_path 			 = WWW.UnEscapeURL(node.ChildNodes.Item(5).InnerXml);
+					String mid_ad_path 			 = WWW.UnEscapeURL(node.ChildNodes.Item(6).InnerXml);			
+					String land_full_ad_path 	 = WWW.UnEscapeURL(node.ChildNodes.Item(7).InnerXml);
+					String port_full_ad_path 	 = WWW.UnEscapeURL(node.ChildNodes.Item(8).InnerXml);		
+					String order_cpm 			 = WWW.UnEscapeURL(node.ChildNodes.Item(9).InnerXml);
+					String order_mid 			 = WWW.UnEscapeURL(node.ChildNodes.Item(10).InnerXml);
+					String order_applist 		 = WWW.UnEscapeURL(node.ChildNodes.Item(11).InnerXml);
+					String enable_cpm 			 = WWW.UnEscapeURL(node.ChildNodes.Item(12).InnerXml);
+					String enable_mid 			 = WWW.UnEscapeURL(node.ChildNodes.Item(13).InnerXml);
+					String enable_applist 		 = WWW.UnEscapeURL(node.ChildNodes.Item(14).InnerXml);
 					
 					for(int j = 0 ; j < node.ChildNodes.Count ; j++)
 					{
@@ -313,7 +313,7 @@ public class csSolrofenLibManager : MonoBehaviour
    			return;
    		   
    		String prefabPath = string.Empty;
-        if (UnityEngine.Screen.height > UnityEngine.Screen.width )
+        if (Screen.height > Screen.width )
             prefabPath = "SolrofenLibRes/Prefabs/PopupSolrofenADFullAD_Port";
         else
             prefabPath = "SolrofenLibRes/Prefabs/PopupSolrofenADFullAD_Land";
@@ -424,11 +424,11 @@ public class csSolrofenLibManager : MonoBehaviour
 		switch(mAdRenderState)
 		{
 		case AD_RENDER_STATE.AD_RENDER_STATE_LOADING:
-			mAdRenderState = csSolrofenLibManager.AD_RENDER_STATE.AD_RENDER_STATE_MID;
+			mAdRenderState = AD_RENDER_STATE.AD_RENDER_STATE_MID;
 			break;
 		case AD_RENDER_STATE.AD_RENDER_STATE_CPM:						
 			ShowPopupSolrofenADFull();
-			mAdRenderState = csSolrofenLibManager.AD_RENDER_STATE.AD_RENDER_STATE_MID;
+			mAdRenderState = AD_RENDER_STATE.AD_RENDER_STATE_MID;
 			break;
 		case AD_RENDER_STATE.AD_RENDER_STATE_MID:			
 			ShowPopupSolrofenADDialog();
